@@ -46,7 +46,7 @@ namespace UnityEngine
         public static void InitState(int seed) => random = new System.Random(seed);
 
         /// <summary>Both ends included.</summary>
-        public static float Range(float minInclusive, float maxInclusive) => minInclusive + (float)random.NextDouble() * (maxInclusive - minInclusive);
+        public static float Range(float minInclusive, float maxInclusive) => minInclusive + random.Next(0x1000001) / (float)0x1000000 * (maxInclusive - minInclusive);
 
         /// <summary>The upper end left out; with the ends reversed, a value between them.</summary>
         public static int Range(int minInclusive, int maxExclusive) =>

@@ -90,6 +90,9 @@ namespace UnityEngine
 
         public void SetFloat(string name, float value) => floats[name] = value;
 
+        /// <summary>Re-enabled, it starts again from no clip, as Unity's does.</summary>
+        void OnDisable() => clip = null;
+
         void Update()
         {
             if (ended || clip == null || !clips.TryGetValue(clip, out var info)) return;
