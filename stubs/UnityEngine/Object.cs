@@ -162,8 +162,6 @@ namespace UnityEngine
             return default;
         }
 
-        public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
-
         /// <summary>What the screen shows of this component, or null.</summary>
         internal virtual string Describe() => null;
     }

@@ -39,7 +39,6 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float time { get; internal set; }
         public static float deltaTime => Engine.FrameTime;
     }
 

@@ -23,8 +23,8 @@ namespace UnityEngine.UI
 
     public class CanvasScaler : Component
     {
-        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize }
-        public enum ScreenMatchMode { MatchWidthOrHeight, Expand }
+        public enum ScaleMode { ScaleWithScreenSize }
+        public enum ScreenMatchMode { MatchWidthOrHeight }
         public ScaleMode uiScaleMode;
         public Vector2 referenceResolution;
         public ScreenMatchMode screenMatchMode;
