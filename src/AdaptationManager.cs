@@ -38,6 +38,7 @@ public class AdaptationManager : MonoBehaviour
     private int lastWidth;
     private int lastHeight;
 
+    // The last size stays unset here, so the first Update raises onScreenResize.
     private void Awake()
     {
         UpdateRatio();
@@ -47,6 +48,8 @@ public class AdaptationManager : MonoBehaviour
     {
         if (Screen.width != lastWidth || Screen.height != lastHeight)
         {
+            lastWidth = Screen.width;
+            lastHeight = Screen.height;
             UpdateRatio();
             if (onScreenResize != null)
             {
@@ -57,8 +60,6 @@ public class AdaptationManager : MonoBehaviour
 
     private void UpdateRatio()
     {
-        lastWidth = Screen.width;
-        lastHeight = Screen.height;
         actualRatio = (float)Screen.width / Screen.height;
     }
 }

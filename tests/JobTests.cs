@@ -273,11 +273,12 @@ public class JobTests
     [Fact]
     public void Job19_CameraAndCanvasFollowTheScreen()
     {
-        Start(Home());
+        Start(null);
+        Run("screen 1536 2048", "Loading loadHomeSuccess " + Home(), "wait 1");
         Camera camera = Find("Main Camera").GetComponent<Camera>();
         CanvasScaler canvas = Find("Canvas").GetComponent<CanvasScaler>();
         Assert.Equal(8.889f, camera.orthographicSize, 3);
-        Assert.Equal(0, canvas.matchWidthOrHeight);
+        Assert.Equal(1, canvas.matchWidthOrHeight);
         Assert.Equal(new Vector2(1080, 1920), canvas.referenceResolution);
         Run("screen 1080 2340");
         Assert.Equal(10.833f, camera.orthographicSize, 3);

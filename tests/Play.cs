@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -22,7 +23,7 @@ static class Play
         ",\"nextAnimalLimit\":10,\"withdrawCash\":30,\"nextWithdrawCash\":50},\"dailyClockInProgressData\":{\"current\":2,\"max\":10},\"shitCount\":" +
         shit + ",\"feedStat\":" + feed + ",\"currentTaskNum\":1,\"targetTaskNum\":3,\"newUserGuide\":" + (guide ? "true" : "false") + "}";
 
-    /// <summary>A fresh phone: no saved settings, no cooldown, seeded rolls; then, given home
+    /// <summary>A fresh phone: no saved settings, no cooldown, no screen manager, seeded rolls; then, given home
     /// data, the native answer to Loading and the game scene.</summary>
     public static void Start(string home, int seed = 1, bool android = true)
     {
@@ -31,6 +32,10 @@ static class Play
         GameDataControl.CreateInstance().GetCdTime = 60;
         UnityEngine.Random.InitState(seed);
         Host.Start(android ? Host.PrintCall : null);
+        // A fresh phone has no screen manager yet: the one a test before made stops and is dropped.
+        FieldInfo manager = typeof(AdaptationManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static);
+        (manager.GetValue(null) as AdaptationManager)?.gameObject.SetActive(false);
+        manager.SetValue(null, null);
         if (home != null) Run("Loading loadHomeSuccess " + home, "wait 1");
     }
 
