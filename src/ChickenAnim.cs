@@ -217,7 +217,7 @@ public class ChickenAnim : BaseBehaviour {
             lastX = UnityEngine.Random.Range(-300f, 300f);
             if (posX <= 0 && lastX <= 0)
             {
-                m_Vector3.x = posX + lastX;
+                m_Vector3.x = posX - lastX;
             }
             else
             {
@@ -234,7 +234,7 @@ public class ChickenAnim : BaseBehaviour {
             lastY = UnityEngine.Random.Range(-190f, 230f);
             if (posY <= 0 && lastY <= 0)
             {
-                tempPosY = posY + lastY;
+                tempPosY = posY - lastY;
             }
             else
             {

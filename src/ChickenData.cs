@@ -10,7 +10,7 @@ public class ChickenData : BaseBehaviour
     /// The base scale is captured in Awake; growth multiplies it rather than the current scale, so
     /// repeated calls do not compound.
     /// </summary>
-    private Vector2 m_ChickenScale;
+    private Vector3 m_ChickenScale;
     public GameObject StatusPos;
     public GameObject EatGameObject;
     public GameObject FanzaoGameObject;

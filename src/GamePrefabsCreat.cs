@@ -227,7 +227,7 @@ public class GamePrefabsCreat : BaseBehaviour
         eatSuperFoodChickenNum = 0;//当前吃了超级饲料的鸡的数量
         for (int i = 0; i < chickens.Length; i++)
         {
-            if (chickens[i].status == 1)
+            if (chickens[i] != null && chickens[i].status == 1)
             {
                 canEatSuperFoodChickenNum++;
                 EventCenter.Broadcast(MyEventType.GameChickenEatSuperFood, chickens[i].id);
@@ -286,7 +286,10 @@ public class GamePrefabsCreat : BaseBehaviour
             if (GameDataControl.CreateInstance().GetCdTime > 0)
             {
                 GameDataControl.CreateInstance().GetCdTime--;
-                proceessuperfeed.fillAmount = (float) GameDataControl.CreateInstance().GetCdTime / 60;
+                if (proceessuperfeed != null)
+                {
+                    proceessuperfeed.fillAmount = (float) GameDataControl.CreateInstance().GetCdTime / 60;
+                }
             }
             else
             {

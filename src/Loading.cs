@@ -16,10 +16,10 @@ public class Loading : MonoBehaviour {
     private float progressValue = 0;
     void Start()
 	{
-        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
         try
         {    
+            AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
             // The native side is expected to answer by calling loadHomeSuccess. If the call
             // throws, as it does off Android, the built-in json is used so the scene still loads.
             jo.Call("getZalvetroHome",1);

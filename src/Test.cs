@@ -22,9 +22,8 @@ public class Test : BaseBehaviour
     }
 
     /// <summary>
-    /// Keeps drawing a new x in the range -300 to 299 until the computed offset is more than 50 in
-    /// size. When both positions are 0 or below, the offset is their sum rather than their
-    /// difference, so -40 and -20 give -60 and are accepted.
+    /// Keeps drawing a new x in the range -300 to 299 until its offset from the last one is more
+    /// than 50 in size.
     /// </summary>
     public void OnClickTestValue()
     {
@@ -36,7 +35,7 @@ public class Test : BaseBehaviour
             Debug.Log("当前的位置"+posX+"随机到的下一个位置"+nextX);
             if (posX <= 0 && nextX <= 0)
             {
-                offset = posX + nextX;
+                offset = posX - nextX;
             }
             else
             {

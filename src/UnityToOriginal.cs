@@ -465,7 +465,7 @@ public class UnityToOriginal : MonoBehaviour
         }
         for (int i = 0; i < chickens.Length; i++)
         {
-            if (chickens[i].status == 1)
+            if (chickens[i] != null && chickens[i].status == 1)
             {
                 canEaterChickenCount++;
             }

@@ -111,12 +111,12 @@ public class WithDrawControl : MonoBehaviour
         try
         {
             // The reply comes back asynchronously through onGetZalvetroHomeDataResult. If this call
-            // throws, the panel is left without data.
+            // throws, the panel is left without data and the error is logged.
             mainActivity.Call("getZalvetroHome", 2);
         }
         catch (System.Exception e)
         {
-
+            Debug.Log("getZalvetroHomeData ERROR" + e.Message);
         }
     }
     /// <summary>
@@ -239,9 +239,9 @@ public class WithDrawControl : MonoBehaviour
 
         try
         {
-            // Uses values cached from the last data reply. Before any reply both are 0, so doWd is
-            // sent with the current wdId.
-            if (animalCount >= animalLimit)
+            // Uses values cached from the last data reply. Before any reply the ineligible path is
+            // taken.
+            if (bean != null && animalCount >= animalLimit)
             {
                 mainActivity.Call("doWd", wdId);
             }

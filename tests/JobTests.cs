@@ -45,6 +45,7 @@ public class JobTests
         Assert.Equal(0.1f, Find("Chicken001/Chicken/StatusPos/weight_bar").GetComponent<Image>().fillAmount);
         Assert.Equal("0.5斤", Text("Chicken001/Chicken/StatusPos/weight"));
         Assert.Equal(1.3f, Find("Chicken003/Chicken").transform.localScale.x);
+        Assert.Equal(1.3f, Find("Chicken003/Chicken").transform.localScale.z);
         Assert.Equal(30, Find("Chicken003/Chicken/StatusPos").transform.localPosition.y);
         Assert.Null(Find("step_creat_chicken"));
     }
@@ -103,7 +104,8 @@ public class JobTests
     [Fact]
     public void Job06_SuperFeedFeedsEveryNormalChickenAndStartsTheCooldown()
     {
-        Start(Home(shit: 1, chickens: Bean(1, 0.5, 1) + "," + Bean(2, 1.2, 1) + "," + Bean(3, 2, 2)));
+        // The native list may hold a null entry, which is skipped.
+        Start(Home(shit: 1, chickens: "null," + Bean(1, 0.5, 1) + "," + Bean(2, 1.2, 1) + "," + Bean(3, 2, 2)));
         Run("UnityToOriginal ifuseSuperFeed");
         Assert.Contains("[android] ifuseSuperFeed()", Log());
         Run("UnityToOriginal useSuperFeed");
@@ -118,6 +120,10 @@ public class JobTests
         Image cooldown = Find("proceessuperfeed").GetComponent<Image>();
         Assert.Equal(59f / 60, cooldown.fillAmount, 3);
         Run("wait 60");
+        Assert.Equal(60, Data.GetCdTime);
+        // Without a cooldown bar the cooldown still ends.
+        Find("GamePrefabsCreat").GetComponent<GamePrefabsCreat>().proceessuperfeed = null;
+        Run("GamePrefabsCreat EatSuperFoodChicken", "wait 61");
         Assert.Equal(60, Data.GetCdTime);
     }
 
