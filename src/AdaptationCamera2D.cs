@@ -41,7 +41,7 @@ public class AdaptationCamera2D : AdaptationBase
         else
         {
             // Wide mode uses height / width directly.
-            float _screenRatio = (float)Screen.height / (float)Screen.width;
+            float _screenRatio = (float)Screen.height / Screen.width;
 
             if (_screenRatio < AdaptationManager.Instance.defaultRatio)
             {

@@ -149,9 +149,7 @@ public class ChickenAnim : BaseBehaviour {
     {
         // The z offset grows with distance from y = -1000, so chickens lower on screen sit at a
         // different depth. Example: y = -200 gives z = 800.
-        Vector3 mPos = transform.parent.transform.localPosition;
-
-        float y = transform.parent.transform.localPosition.y;
+        float y = transform.parent.localPosition.y;
         transform.localPosition = new Vector3(0, 0, Mathf.Abs(y + 1000));
     }
 
@@ -187,12 +185,11 @@ public class ChickenAnim : BaseBehaviour {
             transform.rotation = Quaternion.Euler(0f, 0f, 0f);
         }
 
-        // Despite the name this is a duration: distance divided by 60 units per second. Example:
-        // 300 units takes 5 s.
-        float speed = Vector3.Distance(transform.parent.localPosition, rePos) / 60;//间距 / 速度 = 时间
+        // Distance divided by 60 units per second. Example: 300 units takes 5 s.
+        float duration = Vector3.Distance(transform.parent.localPosition, rePos) / 60;//间距 / 速度 = 时间
         // MoveAnimEnd chains the next leg, so the chicken wanders until the tween is killed or
         // paused.
-        m_MoveTweener = transform.parent.DOLocalMove(rePos, speed).SetEase(Ease.Linear).OnComplete(MoveAnimEnd);
+        m_MoveTweener = transform.parent.DOLocalMove(rePos, duration).SetEase(Ease.Linear).OnComplete(MoveAnimEnd);
 
     }
 

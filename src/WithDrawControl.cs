@@ -136,7 +136,7 @@ public class WithDrawControl : MonoBehaviour
         if (data != null)
         {
             // Cash arrives in hundredths: 150 becomes "1.5元".
-            cashStrTv.text = ((float)(data.cage.withdrawCash / 100f)).ToString() + "元";
+            cashStrTv.text = (data.cage.withdrawCash / 100f).ToString() + "元";
             animalCount = data.cage.animalCount;
             animalLimit = data.cage.animalLimit;
             nextanimalLimit = data.cage.nextAnimalLimit;
@@ -174,7 +174,7 @@ public class WithDrawControl : MonoBehaviour
             nextCurrentProcess.fillAmount = (float)animalCount / nextanimalLimit;
             // Only the limit part is coloured, using a rich-text tag.
             wdText.text = animalCount + " <color=#722E01>/" + animalLimit + "</color> ";
-            nextCashStrTv.text = ((float)(data.cage.nextWithdrawCash / 100f)).ToString() + "元";
+            nextCashStrTv.text = (data.cage.nextWithdrawCash / 100f).ToString() + "元";
             nextWdText.text = animalCount + "/" + nextanimalLimit;
             if (data.currentTaskNum >= data.targetTaskNum)
             {
