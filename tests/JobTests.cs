@@ -8,7 +8,7 @@ using static Play;
 public class JobTests
 {
     [Fact]
-    public void Job01_LoadingAsksForTheHomeDataFillsTheBarAndLoadsTheGame()
+    public void LoadingAsksForTheHomeDataFillsTheBarAndLoadsTheGame()
     {
         Start(null);
         Assert.Contains("[android] getZalvetroHome(1)", Log());
@@ -23,7 +23,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job01_WithoutAnActivityTheBuiltInHomeDataLoads()
+    public void WithoutAnActivityTheBuiltInHomeDataLoads()
     {
         Start(null, android: false);
         Run("wait 1");
@@ -34,7 +34,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job02_TheCoopIsBuiltFromTheHomeData()
+    public void TheCoopIsBuiltFromTheHomeData()
     {
         Start(Home(chickens: Bean(1, 0.5, 1) + "," + Bean(2, 1.2, 2) + "," + Bean(3, 3.4, 3) + "," + Bean(4, 5, 4)));
         Assert.NotNull(Find("BianBian002"));
@@ -51,7 +51,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job03_ChickensWanderFacingTheirWayButNotWhileSick()
+    public void ChickensWanderFacingTheirWayButNotWhileSick()
     {
         Start(Home());
         Transform walker = Find("Chicken001").transform, sick = Find("Chicken002").transform;
@@ -66,7 +66,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job04_AddingAChickenAsksTheNativeSideThenGrowsItIn()
+    public void AddingAChickenAsksTheNativeSideThenGrowsItIn()
     {
         Start(Home());
         Run("GamePrefabsCreat OnCreatLittleChicken");
@@ -82,7 +82,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job05_FeedingAsksForFeedThenTheChickenEatsAndGains()
+    public void FeedingAsksForFeedThenTheChickenEatsAndGains()
     {
         Start(Home());
         Run("Chicken001/Chicken OnClickEatFood");
@@ -102,7 +102,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job06_SuperFeedFeedsEveryNormalChickenAndStartsTheCooldown()
+    public void SuperFeedFeedsEveryNormalChickenAndStartsTheCooldown()
     {
         // The native list may hold a null entry, which is skipped.
         Start(Home(shit: 1, chickens: "null," + Bean(1, 0.5, 1) + "," + Bean(2, 1.2, 1) + "," + Bean(3, 2, 2)));
@@ -128,7 +128,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job07_CuringASickChickenReportsAndRewards()
+    public void CuringASickChickenReportsAndRewards()
     {
         Start(Home());
         Run("Chicken002/Chicken OnClickShengbing", "wait 1.1");
@@ -140,7 +140,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job08_CalmingARestlessChickenReportsAndRewards()
+    public void CalmingARestlessChickenReportsAndRewards()
     {
         Start(Home(chickens: Bean(1, 0.5, 3)));
         Run("Chicken001/Chicken OnClickFanzao", "wait 1.1");
@@ -151,7 +151,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job09_ANormalChickenInADirtyCoopFallsIll()
+    public void ANormalChickenInADirtyCoopFallsIll()
     {
         Start(Home(chickens: Bean(1, 0.5, 1)));
         for (int minute = 0; minute < 20 && Chicken(1).status == 1; minute++) Run("wait 60");
@@ -160,7 +160,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job10_ChickensLeaveDroppings()
+    public void ChickensLeaveDroppings()
     {
         Start(Home(shit: 0, chickens: Bean(1, 0.5, 1)));
         for (int minute = 0; minute < 20 && Data.GetBianBianNum == 0; minute++) Run("wait 60");
@@ -171,7 +171,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job11_CleaningADroppingReportsIt()
+    public void CleaningADroppingReportsIt()
     {
         Start(Home());
         Run("BianBian001 OnClickBianBian", "wait 0.5");
@@ -182,7 +182,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job12_AGrownChickenFliesToTheShopAndLeaves()
+    public void AGrownChickenFliesToTheShopAndLeaves()
     {
         Start(Home());
         Run("GamePrefabsCreat SellChicken 1", "wait 1.1");
@@ -200,7 +200,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job13_TheWithdrawPanelShowsTheHomeData()
+    public void TheWithdrawPanelShowsTheHomeData()
     {
         Start(Home());
         Assert.Contains("[android] getZalvetroHome(2)", Log());
@@ -215,7 +215,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job14_WithdrawAsksForTheCashOnceTheCageIsFull()
+    public void WithdrawAsksForTheCashOnceTheCageIsFull()
     {
         Start(Home());
         Run("WithDrawControl onGetZalvetroHomeDataResult " + Home(), "WithDrawControl wihtdraw");
@@ -227,7 +227,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job15_NativeEntriesCallTheNativeSide()
+    public void NativeEntriesCallTheNativeSide()
     {
         Start(Home());
         Run("UnityToOriginal onClickClockInMakeMoney", "UnityToOriginal onClickGetFeed", "UnityToOriginal clickFlyBox",
@@ -241,7 +241,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job16_RefreshingTheListKeepsOnlyItsChickens()
+    public void RefreshingTheListKeepsOnlyItsChickens()
     {
         Start(Home());
         Run("Test OnClickCreatChicken");
@@ -253,7 +253,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job17_AToastShowsForASecondThenGoesBackToThePool()
+    public void AToastShowsForASecondThenGoesBackToThePool()
     {
         Start(Home());
         Run("UnityToOriginal feedEnough", "wait 0.9");
@@ -266,7 +266,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job18_SoundsPlayUnlessTheMusicSettingIsOff()
+    public void SoundsPlayUnlessTheMusicSettingIsOff()
     {
         Start(Home());
         Run("Chicken001/Chicken OnMouseDown");
@@ -277,7 +277,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job19_CameraAndCanvasFollowTheScreen()
+    public void CameraAndCanvasFollowTheScreen()
     {
         Start(null);
         Run("screen 1536 2048", "Loading loadHomeSuccess " + Home(), "wait 1");
@@ -295,7 +295,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job20_TheGuideLeadsFromCreatingToWithdrawing()
+    public void TheGuideLeadsFromCreatingToWithdrawing()
     {
         Start(Home(shit: 0, guide: true, chickens: ""));
         Assert.NotNull(Find("step_creat_chicken"));
@@ -323,7 +323,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job21_TheStepTesterLogsAStepOfMoreThan50()
+    public void TheStepTesterLogsAStepOfMoreThan50()
     {
         Start(Home());
         Run("Test OnClickTestValue");
@@ -334,7 +334,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job22_TheLittleAnimationWalksForward()
+    public void TheLittleAnimationWalksForward()
     {
         Start(Home());
         Assert.Contains("littleanimation (0, 0) animator - x1 moveX=0 moveY=1", Engine.Show());
